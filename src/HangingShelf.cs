@@ -39,6 +39,7 @@ public class HangingShelf : MonoBehaviour
 
     void Update()
     {
+        UpdateConstraints();
     }
 
     // freeze shelf

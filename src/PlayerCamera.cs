@@ -62,11 +62,10 @@ public class PlayerCamera : MonoBehaviour
     public void CameraSpawnpoint()
     {
         spawnpointDirection = playerHealth.currentSpawnpoint;
-        // Euler angles come back in 0–360, so a pitch like -10 shows up as 350 and jumps to the
-        // clamp at 90 on the next mouse frame.
+        // Euler angles come back in 0–360, so the pitch is read as a signed angle: -10, not 350.
         Vector3 cameraSpawnRotation = spawnpointDirection.rotation.eulerAngles;
 
-        xRotation = cameraSpawnRotation.x;
+        xRotation = Mathf.DeltaAngle(0f, cameraSpawnRotation.x);
         yRotation = cameraSpawnRotation.y;
 
         transform.rotation = Quaternion.Euler(xRotation, yRotation, 0);

@@ -78,6 +78,9 @@ public class PlayerMovement : MonoBehaviour
 
         if(!wasGroundedLastFrame && isGrounded)
         {
+            // grounded again after a jump, so the slope branches apply again
+            exitingSlope = false;
+
             if(beforeFallVelocity.y < -fallThresholdVelocity)
             {
                 // Damage is three HP per unit of speed past the threshold, truncated: with
@@ -188,8 +191,7 @@ public class PlayerMovement : MonoBehaviour
 
     private void Jump()
     {
-        // exitingSlope is set here but never cleared in this class, so after the first jump the
-        // slope branches no longer apply.
+        // exitingSlope holds off the slope branches until the player lands.
         exitingSlope = true;
 
         if (isGrounded)

@@ -26,6 +26,7 @@ public class Quill : MonoBehaviour
     public float slowDownFactor = 0.95f;
     public int chargeAttackChance;
     public bool inState;
+    private bool charging;
 
     public float attackRange = 0.5f;
     public bool hasHit = true;
@@ -92,11 +93,11 @@ public class Quill : MonoBehaviour
                     if(anim.GetInteger("state") == 3)
                     {
                         //if quill is close to player while charging
-                        if(Vector3.Distance(transform.position, player.transform.position) <= chargeDistance)
+                        if(!charging && Vector3.Distance(transform.position, player.transform.position) <= chargeDistance)
                         {
-                            // This starts a new coroutine every frame while charging within range;
-                            // each adds its own movement, so the charge speeds up with every frame
-                            // spent close.
+                            // Started once per charge; the coroutine clears the flag when the
+                            // charge ends.
+                            charging = true;
                             StartCoroutine(ChargeTowardsPlayer());
                         }
                     }
@@ -196,6 +197,7 @@ public class Quill : MonoBehaviour
 
             yield return null;
         }
+        charging = false;
     }
 
     //go into charge animation
