@@ -109,6 +109,7 @@ public static class Scenes
         Solid("Ramp", 10, 0.517f, 8.86f, 3, 1, 9).transform.rotation = Quaternion.Euler(-15, 0, 0);
         Solid("Ledge", 10, 1, 15.5f, 4, 2, 6);
         Solid("Rope_Tray", 5, -0.1f, 3, 2, 0.2f, 2);
+        Solid("CauldronPotWater", -3, 0.5f, -3, 1, 1, 1, 0);
 
         // the canvas
         GameObject canvas = Obj("Canvas", 0, 0, 0);
@@ -259,7 +260,7 @@ public static class Scenes
         buoyancy.waterbody = water.transform;
         buoyancy.splashSounds = Clips("Splash");
 
-        // the scale beyond the floor's right edge, a crate on its left plate
+        // the scale beyond the floor's right edge, a cube on its left plate
         ScaleBalance scale = Obj("Scale", 23, 0.5f, 10).AddComponent<ScaleBalance>();
         scale.arm = Obj("Arm", 0, 0, 0, scale.transform).transform;
         scale.verticalOffset = 0.2f;
@@ -268,7 +269,7 @@ public static class Scenes
         scale.leftPlateTransform = scale.leftPlate.transform;
         scale.rightPlateTransform = scale.rightPlate.transform;
         scale.leftPlate.player = scale.rightPlate.player = pickUp;
-        Pickable("Crate", 21.5f, 0.25f, 10.5f, 0.5f);
+        Pickable("Cube", 21.5f, 0.25f, 10.5f, 0.5f);
 
         // slimes: a small one that carries a card, and a medium one
         Slime("Small", -10, 25, 2, pickUp, slimeDeath, player);

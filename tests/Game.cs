@@ -1,0 +1,38 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Builds the scenes through the start program and plays its input lines.
+/// </summary>
+public abstract class Game
+{
+    protected static string Play(params string[] lines) => string.Join("\n", lines.Select(Program.Play));
+
+    protected static GameObject Find(string name) => Host.Objects.First(g => g.name == name);
+
+    protected static T Find<T>(string name) => Find(name).GetComponent<T>();
+
+    /// <summary>
+    /// The level, once its opening camera pan has ended.
+    /// </summary>
+    protected static void Level(int seed = 1)
+    {
+        Scenes.Start(1, seed);
+        Play("wait 0.5");
+    }
+
+    /// <summary>
+    /// Puts the player at a place and lets it settle, as a setup.
+    /// </summary>
+    protected static void Stand(float x, float z, float y = 1)
+    {
+        Find<Rigidbody>("Player").MovePosition(new Vector3(x, y, z));
+        Play("wait 0.3");
+    }
+
+    protected static PlayerHealth Health => Find<PlayerHealth>("Player");
+    protected static PickUp PickUp => Find<PickUp>("PlayerCam");
+}
