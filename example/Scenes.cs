@@ -239,8 +239,8 @@ public static class Scenes
         hanging.groundLayer = 1 << GroundLayer;
         hanging.leftAnchor = Obj("AnchorLeft", -12.2f, 1.1f, 12);
         hanging.rightAnchor = Obj("AnchorRight", -9.8f, 1.1f, 12);
-        Solid("Peg", 0, -0.22f, 0, 0.3f, 0.2f, 1, GroundLayer, hanging.leftAnchor.transform);
-        Solid("Peg", 0, -0.22f, 0, 0.3f, 0.2f, 1, GroundLayer, hanging.rightAnchor.transform);
+        Solid("Peg", 0, -0.2f, 0, 0.3f, 0.2f, 1, GroundLayer, hanging.leftAnchor.transform);
+        Solid("Peg", 0, -0.2f, 0, 0.3f, 0.2f, 1, GroundLayer, hanging.rightAnchor.transform);
         foreach (var (side, x) in new[] { ("left", -12.2f), ("right", -9.8f) })
         {
             ShelfStrings shelfString = Trigger("String_" + side, x, 1.75f, 12, 0.3f, 1, 0.3f).AddComponent<ShelfStrings>();
@@ -273,7 +273,7 @@ public static class Scenes
 
         // slimes: a small one that carries a card, and a medium one
         Slime("Small", -10, 25, 2, pickUp, slimeDeath, player);
-        Slime("Medium", 10, 25, 3, pickUp, slimeDeath, player);
+        Slime("Medium", 16, 30, 3, pickUp, slimeDeath, player);
 
         // tutorials and dialogues, with their trigger zones along the way
         tutorial.tutorialList = Obj("TutorialList", 0, 0, 0, ui).transform;
