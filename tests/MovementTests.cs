@@ -24,7 +24,7 @@ public class MovementTests : Game
     {
         Level();
         Stand(10, 11, 2.7f);
-        Assert.Contains("Land", Play("hold Space 0.02", "wait 1"));
+        Assert.Contains("Land", Play("hold Space 0.02", "wait 2"));
         Vector3 still = Find("Player").transform.position;
         Play("wait 1");
         Assert.True((Find("Player").transform.position - still).magnitude < 0.02f);

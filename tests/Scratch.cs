@@ -9,8 +9,7 @@ public class Scratch : Game
     {
         Level();
         Stand(10, 11, 2.7f);
-        o.WriteLine(Play("wait 0.1") + Find<PlayerMovement>("Player").isGrounded);
         o.WriteLine(Play("hold Space 0.02", "wait 1"));
-        for (int i = 0; i < 5; i++) o.WriteLine(Play("hold S 0.2") + Find<Rigidbody>("Player").velocity + Find<PlayerMovement>("Player").isGrounded);
+        for (int i = 0; i < 5; i++) o.WriteLine(Play("wait 0.2") + Find<Rigidbody>("Player").velocity + Find<PlayerMovement>("Player").isGrounded);
     }
 }
