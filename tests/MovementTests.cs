@@ -30,7 +30,7 @@ public class MovementTests : Game
         Assert.True((Find("Player").transform.position - still).magnitude < 0.02f);
         Play("hold S 1");
         Vector3 v = Find<Rigidbody>("Player").velocity;
-        Assert.True(new Vector3(v.x, 0, v.z).magnitude <= 3.01f);
+        Assert.InRange(new Vector3(v.x, 0, v.z).magnitude, 2.9f, 3.3f);
         Assert.True(Find<PlayerMovement>("Player").isGrounded);
     }
 
