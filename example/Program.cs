@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    const string Usage = "lines: hold KEY[+KEY] SECONDS | press KEY | mouse DX DY SECONDS | wait SECONDS | click BUTTON | show OBJECT";
+    const string Usage = "lines: hold KEY[+KEY] SECONDS [DX DY] | press KEY | mouse DX DY SECONDS | wait SECONDS | click BUTTON | show OBJECT";
 
     public static void Main()
     {
@@ -34,7 +34,9 @@ public static class Program
             case "hold":
                 KeyCode[] keys = w[1].Split('+').Select(k => Enum.Parse<KeyCode>(k)).ToArray();
                 Array.ForEach(keys, Host.Press);
+                Host.MoveMouse(w.Length > 4 ? Number(3) : 0, w.Length > 4 ? Number(4) : 0);
                 Host.Run(Number(2));
+                Host.MoveMouse(0, 0);
                 Array.ForEach(keys, Host.Release);
                 break;
             case "press":

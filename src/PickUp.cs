@@ -437,7 +437,6 @@ public class PickUp : MonoBehaviour
         anim.SetBool("isThrowing", true);
         anim.SetBool("telekinesisOn", false);
 
-        objectHolding.GetComponent<Collider>().enabled = true;
         Physics.IgnoreCollision(objectHolding.GetComponent<Collider>(), player.GetComponent<Collider>(), false);
         objectHolding.layer = 0;
         objectHoldingRb.isKinematic = false;
@@ -452,6 +451,8 @@ public class PickUp : MonoBehaviour
             Vector3 throwObj = (hit.point - objectHolding.transform.position).normalized;
             objectHoldingRb.AddForce(throwObj * throwForce, ForceMode.Impulse);
         }
+        // the collider comes back after the aim ray, so the ray cannot hit the thrown object itself
+        objectHolding.GetComponent<Collider>().enabled = true;
         objectHolding = null;
         targetObj = null;
         pickUpCheck = false;

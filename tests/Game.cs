@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -31,6 +32,19 @@ public abstract class Game
     {
         Find<Rigidbody>("Player").MovePosition(new Vector3(x, y, z));
         Play("wait 0.3");
+    }
+
+    /// <summary>
+    /// Moves the mouse for one frame so that the camera looks at the target.
+    /// </summary>
+    protected static void Aim(Vector3 target)
+    {
+        PlayerCamera look = Find<PlayerCamera>("PlayerCam");
+        Vector3 d = target - look.transform.position;
+        float yaw = Mathf.DeltaAngle(look.yRotation, (float)System.Math.Atan2(d.x, d.z) * Mathf.Rad2Deg);
+        float pitch = -(float)System.Math.Atan2(d.y, new Vector3(d.x, 0, d.z).magnitude) * Mathf.Rad2Deg - look.xRotation;
+        FormattableString line = $"mouse {yaw / (Host.FrameTime * look.senX)} {-pitch / (Host.FrameTime * look.senY)} 0.02";
+        Play(line.ToString(System.Globalization.CultureInfo.InvariantCulture));
     }
 
     protected static PlayerHealth Health => Find<PlayerHealth>("Player");

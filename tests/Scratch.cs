@@ -8,8 +8,16 @@ public class Scratch : Game
     public void S()
     {
         Level();
-        Stand(10, 11, 2.7f);
-        o.WriteLine(Play("hold Space 0.02", "wait 1"));
-        for (int i = 0; i < 5; i++) o.WriteLine(Play("wait 0.2") + Find<Rigidbody>("Player").velocity + Find<PlayerMovement>("Player").isGrounded);
+        Stand(-6.5f, 4.5f);
+        Play("press E", "wait 0.8");
+        Aim(new Vector3(-6.5f, 0, 2));
+        o.WriteLine(Play("press Mouse0", "wait 1"));
+        PlayerGlass shards = Find<PlayerGlass>("GlassShards");
+        o.WriteLine(shards.transform.position + " " + Find("PlayerCam").transform.position + Find("PlayerCam").transform.forward);
+        Aim(shards.transform.position);
+        var cam = Find("PlayerCam").transform;
+        var ok = Physics.Raycast(cam.position, cam.forward, out RaycastHit hit);
+        o.WriteLine(cam.position + " " + cam.forward + " " + ok + " " + (ok ? hit.collider.name + hit.point : ""));
+        o.WriteLine(Play("press E", "wait 0.8"));
     }
 }

@@ -45,9 +45,9 @@ namespace EZCameraShake
                 StartFadeOut(fadeOutTime);
             }
             tick += deltaTime * roughness;
-            // a magnitude of 1 moves the camera up to a tenth of a unit
+            // a magnitude of 1 moves the camera up to a fiftieth of a unit
             Vector3 noise = new Vector3(Mathf.Sin(tick * 1.3f + seed), Mathf.Sin(tick * 1.7f + seed * 2), Mathf.Sin(tick * 1.1f + seed * 3));
-            return noise * magnitude * ScaleMagnitude * fade * 0.1f;
+            return noise * magnitude * ScaleMagnitude * fade * 0.02f;
         }
     }
 }

@@ -121,7 +121,7 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-        const float ContactGap = 0.01f;
+        const float ContactGap = 0.01f, Friction = 0.6f;
         static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
         static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
@@ -276,7 +276,13 @@ namespace UnityEngine
                             {
                                 rb.transform.position += rb.Free(push * depth);
                                 float into = Vector3.Dot(v, push);
-                                v -= into < 0 ? push * into : Vector3.zero;
+                                if (into < 0)
+                                {
+                                    // the speed into it stops, and friction takes as much off the slide
+                                    v -= push * into;
+                                    Vector3 slide = v - push * Vector3.Dot(v, push);
+                                    v -= slide.magnitude > 0 ? slide * Mathf.Min(1, Friction * -into / slide.magnitude) : Vector3.zero;
+                                }
                             }
                         }
                     }
