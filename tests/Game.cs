@@ -28,10 +28,10 @@ public abstract class Game
     /// <summary>
     /// Puts the player at a place and lets it settle, as a setup.
     /// </summary>
-    protected static void Stand(float x, float z, float y = 1)
+    protected static string Stand(float x, float z, float y = 1)
     {
         Find<Rigidbody>("Player").MovePosition(new Vector3(x, y, z));
-        Play("wait 0.3");
+        return Play("wait 0.3");
     }
 
     /// <summary>
