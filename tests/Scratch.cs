@@ -7,11 +7,15 @@ public class Scratch : Game
     [Fact]
     public void S()
     {
-        Level();
-        Enemy slime = Find<Enemy>("SlimeSmall");
-        Play("wait 0.5");
-        o.WriteLine(slime.transform.position + "");
-        o.WriteLine(Stand(-10, 21.5f));
-        for (int i = 0; i < 10; i++) o.WriteLine(Play("wait 0.2") + slime.transform.position + slime.hasAttacked + slime.inSightRange + Find("Slime_Small").transform.position);
+        for (int seed = 1; seed < 15; seed++) {
+        Level(seed);
+        Stand(0, 39);
+        Play("hold W 0.3");
+        Quill q = Find<Quill>("Quill");
+        string log = seed + ": " + q.inBattle + " ";
+        int last = 0;
+        for (int i = 0; i < 300; i++) { Host.Frame(); int s = q.anim.GetInteger("state"); if (s != last) { log += s + "@" + Time.time.ToString("F2") + " "; last = s; } }
+        o.WriteLine(log + Health.currentPlayerHP + " " + q.transform.position);
+        }
     }
 }
