@@ -19,6 +19,7 @@ public static class Scenes
         Host.BuildScene = Build;
         Host.LayerNames["HoldLayer"] = HoldLayer;
         Host.QuitRequested = false;
+        Host.Heard.Clear();
         Time.timeScale = 1f;
         UnityEngine.Random.InitState(seed);
         Host.LoadScene(index);
