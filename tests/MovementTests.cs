@@ -43,4 +43,19 @@ public class MovementTests : Game
         Assert.Equal(7, Health.currentPlayerHP);
         Assert.True(Health.isHurt);
     }
+
+    [Fact]
+    public void FallDamageNeedsSpeedPastTheThresholdAndIsTruncated()
+    {
+        Level();
+        PlayerMovement movement = Find<PlayerMovement>("Player");
+        movement.fallThresholdVelocity = 6.2f;
+        Stand(10, 17, 3);
+        Play("hold W 1", "wait 1");
+        Assert.Equal(10, Health.currentPlayerHP);
+        movement.fallThresholdVelocity = 4;
+        Stand(10, 17, 3);
+        Play("hold W 1", "wait 1");
+        Assert.Equal(4, Health.currentPlayerHP);
+    }
 }

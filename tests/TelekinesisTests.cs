@@ -104,4 +104,17 @@ public class TelekinesisTests : Game
         Assert.Equal(1, Find<Enemy>("SlimeSmall").health);
         Assert.True(Find<GlassEffects>("Glass").hasCollided);
     }
+
+    [Fact]
+    public void ShardsOnTheCubeAreOnBlockUntilTheyLeaveIt()
+    {
+        Level();
+        GameObject shards = Find("GlassShards");
+        shards.transform.position = Find("Cube").transform.position + new Vector3(0, 0.6f, 0);
+        Play("wait 0.5");
+        Assert.True(shards.GetComponent<PlayerGlass>().onBlock);
+        shards.transform.position = new Vector3(0, 3, -5);
+        Play("wait 0.1");
+        Assert.False(shards.GetComponent<PlayerGlass>().onBlock);
+    }
 }
