@@ -40,8 +40,12 @@ public class LevelTests : Game
         Assert.Contains("Tutorial_2", Play("hold W 0.5"));
         Stand(0, 11.5f);
         Assert.Contains("Dialogue_3_1", Play("hold W 0.5"));
-        Assert.DoesNotContain("Tutorial_3", Play("wait 2"));
-        Assert.Contains("Dialogue_3_3", Play("wait 2"));
+        string seen = Play("wait 2");
+        Assert.Contains("Dialogue_3_2", seen);
+        Assert.DoesNotContain("Dialogue_3_3", seen);
+        seen = Play("wait 2");
+        Assert.Contains("Dialogue_3_3", seen);
+        Assert.DoesNotContain("Tutorial_3", seen);
         Assert.Contains("Tutorial_3", Play("wait 2"));
         Assert.Equal(3, tutorial.currentTutorialNo);
         Stand(0, 16.5f);

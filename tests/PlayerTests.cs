@@ -16,6 +16,7 @@ public class PlayerTests : Game
         Assert.Equal(50, Find("Orientation").transform.eulerAngles.y, 2);
         Play("mouse 0 -20 1");
         Assert.Equal(90, look.xRotation);
+        Play("hold W 0.5");
         Assert.Equal(Find("CameraPos").transform.position, Find("CameraHolder").transform.position);
     }
 

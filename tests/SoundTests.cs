@@ -33,6 +33,10 @@ public class SoundTests : Game
         sounds.PlayRandomSoundAndPitch(new[] { "MenuHover3" }, 0.9f);
         Assert.Equal(new[] { "MenuHover2", "MenuHover3" }, Host.Heard);
         Assert.Equal(0.9f, System.Array.Find(sounds.sounds, s => s.name == "MenuHover3").source.pitch);
+        AudioSource source = Click.source;
+        AudioUtility.PlayRandomSoundAndPitch(source, new[] { Click.clip }, 1.2f);
+        Assert.Equal(1.2f, source.pitch);
+        Assert.True(source.isPlaying);
     }
 
     [Fact]
