@@ -89,7 +89,8 @@ public static class Program
         string status = $"[{UnityEngine.SceneManagement.SceneManager.GetActiveScene().name} t={Time.time:F2}]";
         if (health != null)
         {
-            status += $" player {player.transform.position} HP {health.currentPlayerHP}/{health.maxPlayerHP} holding {(pickUp.objectHolding != null ? pickUp.objectHolding.name : "-")}";
+            status += $" player {player.transform.position} HP {health.currentPlayerHP}/{health.maxPlayerHP} holding {(pickUp.objectHolding != null ? pickUp.objectHolding.name : "-")}"
+                + $" view {pickUp.transform.eulerAngles} shake {pickUp.transform.localPosition.magnitude:F3}";
         }
         return status + $" | seen: {seen} | heard: {string.Join(" ", Host.Heard)}";
     }

@@ -130,11 +130,11 @@ public static class Scenes
         Button("Resume", menus.PauseMenu.transform, menus.Resume);
         Button("Restart", menus.PauseMenu.transform, menus.Restart);
         Button("Exit", menus.PauseMenu.transform, menus.Exit);
-        Button("MainMenu", menus.PauseMenu.transform, menus.BacktoMainMenu);
+        Button("MainMenuButton", menus.PauseMenu.transform, menus.BacktoMainMenu);
         Button("Respawn", menus.GameoverMenu.transform, menus.RespawnGame);
-        Button("MainMenu", menus.GameoverMenu.transform, menus.BacktoMainMenu);
+        Button("MainMenuButton", menus.GameoverMenu.transform, menus.BacktoMainMenu);
         Button("Restart", menus.GameendMenu.transform, menus.Restart);
-        Button("MainMenu", menus.GameendMenu.transform, menus.BacktoMainMenu);
+        Button("MainMenuButton", menus.GameendMenu.transform, menus.BacktoMainMenu);
 
         // the player, its camera and its wand
         GameObject player = Obj("Player", 0, 1, 0, tag: "Player");

@@ -22,7 +22,7 @@ public class LevelTests : Game
         Play("click Restart", "wait 1.1");
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(new Vector3(0, 1, 0), Find("Player").transform.position);
-        Play("wait 0.5", "press Escape", "click MainMenu", "wait 1.1");
+        Play("wait 0.5", "press Escape", "click MainMenuButton", "wait 1.1");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Level();
         Play("press Escape", "click Exit");

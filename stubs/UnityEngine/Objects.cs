@@ -217,8 +217,7 @@ namespace UnityEngine
 
     public enum Space
     {
-        World,
-        Self
+        World
     }
 
     /// <summary>
@@ -300,8 +299,7 @@ namespace UnityEngine
             }
         }
 
-        public void Translate(Vector3 translation, Space relativeTo) =>
-            position += relativeTo == Space.World ? translation : rotation * translation;
+        public void Translate(Vector3 translation, Space relativeTo) => position += translation;
 
         public void Rotate(Vector3 axis, float angle) => localRot = localRot * Quaternion.AngleAxis(angle, axis);
     }
@@ -337,7 +335,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         A, D, E, R, S, W,
         Space, LeftShift, Escape, Alpha1, Mouse0
     }
