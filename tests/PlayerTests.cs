@@ -71,6 +71,7 @@ public class PlayerTests : Game
         Assert.Contains("PainVoice", Play("hold S 0.5"));
         Assert.Equal(9, Health.currentPlayerHP);
         Assert.True(Find<PlayerHurt>("Player").glassShardHurt);
+        Assert.True(Find("PlayerCam").transform.localPosition != Vector3.zero);
         Find("GlassShards").transform.position = new Vector3(-3, 0.25f, -1.2f);
         Play("hold W 0.4");
         Assert.Equal(9, Health.currentPlayerHP);

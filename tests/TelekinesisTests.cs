@@ -47,6 +47,7 @@ public class TelekinesisTests : Game
         string heard = Play("wait 1", "press Mouse0", "wait 0.02");
         Assert.Matches("TelekenesisThrow[123]", heard);
         Assert.True(Find<ParticleSystem>("ThrowStreaks").isPlaying);
+        Assert.True(Find("PlayerCam").transform.localPosition.magnitude > 0.01f);
         Assert.True(Find<Rigidbody>("Glass").velocity.x > 25);
         Assert.Null(PickUp.objectHolding);
         Assert.False(Loop.source.isPlaying);
