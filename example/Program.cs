@@ -77,11 +77,6 @@ public static class Program
             default:
                 return Usage;
         }
-        return Status();
-    }
-
-    static string Status()
-    {
         GameObject player = GameObject.Find("Player");
         PlayerHealth health = player != null ? player.GetComponent<PlayerHealth>() : null;
         PickUp pickUp = UnityEngine.Object.FindObjectOfType<PickUp>();

@@ -26,18 +26,6 @@ public static class Scenes
         Host.Frame();
     }
 
-    static void Build(int index)
-    {
-        if (index == 0)
-        {
-            BuildMenu();
-        }
-        else
-        {
-            BuildMain();
-        }
-    }
-
     static GameObject Obj(string name, float x, float y, float z, Transform parent = null, string tag = "Untagged", int layer = 0)
     {
         var g = new GameObject(name) { tag = tag, layer = layer };
@@ -82,18 +70,22 @@ public static class Scenes
         return m;
     }
 
-    static void BuildMenu()
+    /// <summary>
+    /// Builds a scene of the build list: 0 the main menu, 1 the level.
+    /// </summary>
+    static void Build(int index)
     {
-        Sounds("MenuHover1", "MenuHover2", "MenuHover3", "MenuClick1", "TransitionWooshReverse");
-        GameObject canvas = Obj("Canvas", 0, 0, 0);
-        MainMenu menu = Obj("MainMenu", 0, 0, 0, canvas.transform).AddComponent<MainMenu>();
-        menu.anim = Obj("Transition", 0, 0, 0, canvas.transform).AddComponent<Animator>();
-        Button("Start", menu.transform, menu.StartGame).gameObject.AddComponent<ButtonSounds>();
-        Button("Quit", menu.transform, menu.QuitGame).gameObject.AddComponent<ButtonSounds>();
-    }
+        if (index == 0)
+        {
+            Sounds("MenuHover1", "MenuHover2", "MenuHover3", "MenuClick1", "TransitionWooshReverse");
+            Transform menuCanvas = Obj("Canvas", 0, 0, 0).transform;
+            MainMenu menu = Obj("MainMenu", 0, 0, 0, menuCanvas).AddComponent<MainMenu>();
+            menu.anim = Obj("Transition", 0, 0, 0, menuCanvas).AddComponent<Animator>();
+            Button("Start", menu.transform, menu.StartGame).gameObject.AddComponent<ButtonSounds>();
+            Button("Quit", menu.transform, menu.QuitGame).gameObject.AddComponent<ButtonSounds>();
+            return;
+        }
 
-    static void BuildMain()
-    {
         Sounds("TelekenesisStart", "TelekenesisHoldLoop", "TelekenesisThrow1", "TelekenesisThrow2", "TelekenesisThrow3", "TransitionWooshReverse");
         GameObject prefabs = Obj("Prefabs", 0, 0, 0);
         prefabs.SetActive(false);
