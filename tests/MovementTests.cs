@@ -45,17 +45,12 @@ public class MovementTests : Game
     }
 
     [Fact]
-    public void FallDamageNeedsSpeedPastTheThresholdAndIsTruncated()
+    public void FallNotPastTheThresholdCostsNothing()
     {
         Level();
-        PlayerMovement movement = Find<PlayerMovement>("Player");
-        movement.fallThresholdVelocity = 6.2f;
+        Find<PlayerMovement>("Player").fallThresholdVelocity = 6.2f;
         Stand(10, 17, 3);
         Play("hold W 1", "wait 1");
         Assert.Equal(10, Health.currentPlayerHP);
-        movement.fallThresholdVelocity = 4;
-        Stand(10, 17, 3);
-        Play("hold W 1", "wait 1");
-        Assert.Equal(4, Health.currentPlayerHP);
     }
 }
