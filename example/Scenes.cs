@@ -99,7 +99,7 @@ public static class Scenes
         Solid("WallLeft", -9, 1.5f, 50, 2, 3, 18, WallLayer);
         Solid("WallRight", 9, 1.5f, 50, 2, 3, 18, WallLayer);
         Solid("WallBack", 0, 1.5f, 60, 20, 3, 2, WallLayer);
-        Solid("Ramp", 10, 0.517f, 8.86f, 3, 1, 9).transform.rotation = Quaternion.Euler(-15, 0, 0);
+        Solid("Ramp", 10, 0.362f, 8.283f, 3, 1, 9).transform.rotation = Quaternion.Euler(-15, 0, 0);
         Solid("Ledge", 10, 1, 15.5f, 4, 2, 6);
         Solid("Rope_Tray", 5, -0.1f, 3, 2, 0.2f, 2);
         Solid("CauldronPotWater", -3, 0.5f, -3, 1, 1, 1, 0);
@@ -246,7 +246,7 @@ public static class Scenes
         Solid("PoolFloor", -25, -1.5f, 0, 10, 1, 10);
         GameObject water = Obj("Water", -25, 0, 0);
         GameObject barrel = Solid("Barrel", -25, -0.3f, 0, 1, 1, 1, 0);
-        barrel.AddComponent<Rigidbody>();
+        barrel.AddComponent<Rigidbody>().mass = 0.5f;
         barrel.AddComponent<AudioSource>();
         Particles("Splash", barrel.transform);
         Buoyancy buoyancy = barrel.AddComponent<Buoyancy>();

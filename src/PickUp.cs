@@ -301,6 +301,8 @@ public class PickUp : MonoBehaviour
                 // ignore player object
                 Physics.IgnoreCollision(objectHolding.GetComponent<Collider>(), player.GetComponent<Collider>(), true);
 
+                // each pickup starts the loop at full volume, as the last one faded it
+                audioManager.SetVolume("TelekenesisHoldLoop", 1f);
                 audioManager.Play("TelekenesisHoldLoop");
 
                 // mark glass shards as picked up
@@ -418,7 +420,11 @@ public class PickUp : MonoBehaviour
                 objectHolding.transform.localPosition = Vector3.zero;
             }
 
-            canDrop = true;
+            // drop and throw come back only once the pull-in has ended
+            if (pickUpCheck)
+            {
+                canDrop = true;
+            }
         }
 
         // Runs on every frame R is not held, so the sensitivity changed for rotation is always

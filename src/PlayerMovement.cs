@@ -89,10 +89,10 @@ public class PlayerMovement : MonoBehaviour
 
                 GetComponent<PlayerHealth>().PlayHurtVignette();
                 GetComponent<PlayerHealth>().currentPlayerHP -= (int)beforeHurt;
-                // Both trackers are reset to the current velocity so the same fall is not charged
-                // twice.
-                beforebeforeFallVelocity = rb.velocity;
-                beforeFallVelocity = rb.velocity;
+                // Both trackers are reset to zero so the same fall is not charged twice: the
+                // ground check sees the floor while the player still falls.
+                beforebeforeFallVelocity = Vector3.zero;
+                beforeFallVelocity = Vector3.zero;
             }
 
             AudioUtility.PlayRandomSound(audioSource, landingSounds);

@@ -7,9 +7,10 @@ public class ShakeOnTrigger : MonoBehaviour
     void Start()
     {
         _shakeInstance = EZCameraShake.CameraShaker.Instance.StartShake(2f, 15f, 2f);
-        // Faded out at once so the zone stays still until the player enters.
+        // Faded out at once so the zone stays still until the player enters; kept while faded out
+        // so it can fade in on every entry.
         _shakeInstance.StartFadeOut(0);
-        _shakeInstance.DeleteOnInactive = true;
+        _shakeInstance.DeleteOnInactive = false;
     }
 
     private void OnTriggerEnter(Collider c)

@@ -54,6 +54,11 @@ public class LevelTests : Game
         Stand(0, 21.5f);
         Assert.Contains("Tutorial_5", Play("hold W 0.5"));
         Assert.Equal(4, tutorial.currentTutorialNo);
+        // zones run through while a dialogue plays start its fade over, and each fade ends once
+        Level();
+        tutorial = Find<PlayerTutorial>("Player");
+        Assert.DoesNotContain("Dialogue_4", Play("hold W 7", "wait 10"));
+        Assert.Equal(4, tutorial.currentDialogueNo);
     }
 
     [Fact]
@@ -137,8 +142,11 @@ public class LevelTests : Game
         Level();
         Play("wait 3");
         Rigidbody barrel = Find<Rigidbody>("Barrel");
-        Assert.InRange(barrel.transform.position.y, -0.8f, -0.5f);
+        Assert.InRange(barrel.transform.position.y, -0.45f, -0.2f);
         Assert.Equal(3, barrel.drag);
+        barrel.transform.position = new Vector3(-25, -0.5f, 0);
+        Play("wait 3");
+        Assert.InRange(barrel.transform.position.y, -0.45f, -0.2f);
         barrel.transform.position = new Vector3(-25, 1, 0);
         Play("wait 0.1");
         Assert.Equal(0, barrel.drag);

@@ -34,6 +34,14 @@ public class TelekinesisTests : Game
         Assert.Equal(100, PickUp.GetComponent<PlayerCamera>().senX);
         Play("wait 1");
         Assert.True(Find("Card").transform.position.y < 1);
+        // the next pickup's loop starts loud again, and R tapped in the pull keeps E from dropping it
+        Stand(-5, 9.5f);
+        Aim(Find("Card").transform.position);
+        Play("press E", "press R", "wait 0.04");
+        Assert.Equal(1, Loop.source.volume);
+        Play("press E", "wait 1.8");
+        Assert.Equal(Find("HoldPos").transform, Find("Card").transform.parent);
+        Assert.Equal(0.05f, Loop.source.volume, 3);
     }
 
     [Fact]

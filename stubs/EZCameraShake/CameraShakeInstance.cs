@@ -9,7 +9,7 @@ namespace EZCameraShake
     public class CameraShakeInstance
     {
         public float ScaleMagnitude = 1f;
-        // kept as set: a shake started with StartShake stays, so it can fade in again
+        // when set, the shaker drops the shake once it has faded out
         public bool DeleteOnInactive;
 
         internal bool once;

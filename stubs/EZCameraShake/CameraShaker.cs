@@ -29,8 +29,8 @@ namespace EZCameraShake
             {
                 offset += shake.Offset(Time.deltaTime);
             }
-            // a one-off shake is dropped once it has faded out
-            shakes.RemoveAll(shake => shake.once && shake.fade <= 0 && shake.fadeRate <= 0);
+            // a shake set to delete itself is dropped once it has faded out
+            shakes.RemoveAll(shake => shake.DeleteOnInactive && shake.fade <= 0 && shake.fadeRate <= 0);
             transform.localPosition = restPosition + offset;
         }
 
@@ -39,7 +39,7 @@ namespace EZCameraShake
         /// </summary>
         public CameraShakeInstance ShakeOnce(float magnitude, float roughness, float fadeInTime, float fadeOutTime)
         {
-            var shake = new CameraShakeInstance(magnitude, roughness) { once = true, fadeOutTime = fadeOutTime };
+            var shake = new CameraShakeInstance(magnitude, roughness) { once = true, fadeOutTime = fadeOutTime, DeleteOnInactive = true };
             shake.StartFadeIn(fadeInTime);
             shakes.Add(shake);
             return shake;

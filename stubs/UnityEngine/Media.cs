@@ -92,8 +92,12 @@ namespace UnityEngine
         public void SetInteger(string name, int value) => Set(name, value, false);
         public void SetTrigger(string name) => Set(name, true, true);
 
+        /// <summary>
+        /// Starts the state over: the events still pending from the state it leaves are dropped.
+        /// </summary>
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
         {
+            pending.RemoveAll(p => p.key == state);
             state = stateName;
             Schedule(stateName, null);
         }
