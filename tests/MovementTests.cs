@@ -42,6 +42,7 @@ public class MovementTests : Game
         Play("hold W 1", "wait 1");
         Assert.Equal(7, Health.currentPlayerHP);
         Assert.True(Health.isHurt);
+        // a small jump after it is charged only for its own fall
         Play("hold Space 0.02", "wait 1.5");
         Assert.Equal(7, Health.currentPlayerHP);
     }
