@@ -15,7 +15,8 @@ public class AudioManager : MonoBehaviour
 
     void Awake()
     {
-        // The first instance becomes the singleton, and later copies destroy their GameObject.
+        // The first instance becomes the singleton, and later copies destroy their GameObject
+        // without setting up their sounds.
         if (Instance == null)
         {
             Instance = this;
@@ -23,6 +24,7 @@ public class AudioManager : MonoBehaviour
         else
         {
             Destroy(gameObject);
+            return;
         }
 
         InitializeAudioManager();

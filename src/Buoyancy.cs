@@ -31,7 +31,11 @@ public class Buoyancy : MonoBehaviour
         // Surface height is read once, so moving the water body later has no effect.
         waterHeight = waterbody.position.y;
         audioSource = GetComponent<AudioSource>();
-        splashParticles = GetComponentInChildren<ParticleSystem>();
+        // a system set in the inspector is kept; else the child's is used
+        if (splashParticles == null)
+        {
+            splashParticles = GetComponentInChildren<ParticleSystem>();
+        }
     }
 
     void FixedUpdate()

@@ -487,8 +487,9 @@ public class PickUp : MonoBehaviour
         var clipRange = Vector3.Distance(objectHolding.transform.position, transform.position);
         RaycastHit[] hits;
         hits = Physics.RaycastAll(transform.position, transform.TransformDirection(Vector3.forward), clipRange);
-        // if there is something between the object and the player
-        if (hits.Length > 1)
+        // if there is something between the object and the player: the held collider is off, so
+        // one hit is enough
+        if (hits.Length > 0)
         {
             // The object is pulled to 0.1 below the camera so it is not released inside the
             // blocking geometry.

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Contact damage with a one-second grace period; any collision starts the grace period and the
-/// hurt effects, but only the two named objects cost HP.
+/// Contact damage with a one-second grace period: touching either of the two named objects costs
+/// HP and starts the grace period and the hurt effects.
 /// </summary>
 public class PlayerHurt : MonoBehaviour
 {
@@ -18,11 +18,11 @@ public class PlayerHurt : MonoBehaviour
             if(collision.gameObject.name == "CauldronPotWater" || collision.gameObject.name == "GlassShards")
             {
                 GetComponent<PlayerHealth>().currentPlayerHP -= 1;
-            }
                 
-            GetComponent<PlayerHealth>().PlayHurtVignette();
-            glassShardHurt = true;
-            StartCoroutine(ShardHurt());
+                GetComponent<PlayerHealth>().PlayHurtVignette();
+                glassShardHurt = true;
+                StartCoroutine(ShardHurt());
+            }
         }
     }
 

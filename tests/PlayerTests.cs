@@ -67,6 +67,9 @@ public class PlayerTests : Game
     public void ShardsAndCauldronWaterCostOneHpWithAOneSecondGrace()
     {
         Level();
+        // the floor under the spawn and a landing hurt nobody
+        Assert.DoesNotContain("PainVoice", Play("hold Space 0.02", "wait 1.5"));
+        Assert.False(Health.isHurt);
         Stand(-3, -1.5f);
         Assert.Contains("PainVoice", Play("hold S 0.5"));
         Assert.Equal(9, Health.currentPlayerHP);

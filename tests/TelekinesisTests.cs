@@ -62,6 +62,13 @@ public class TelekinesisTests : Game
         Play("wait 2");
         Assert.Equal(0, Find<Rigidbody>("Glass").velocity.magnitude, 1);
         Assert.True((new Vector3(7.75f, 0.25f, 45) - Find("Glass").transform.position).magnitude < 0.05f);
+        // thrown at the barrier right ahead, it leaves from the camera and lands before the barrier
+        Aim(Find("Glass").transform.position);
+        Play("press E", "wait 0.8");
+        Stand(0, 39.7f);
+        Aim(new Vector3(0, 1.6f, 30));
+        Play("wait 0.5", "press Mouse0", "wait 1");
+        Assert.InRange(Find("Glass").transform.position.z, 39, 39.7f);
     }
 
     [Fact]
