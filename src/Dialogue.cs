@@ -25,7 +25,7 @@ public class Dialogue : MonoBehaviour
 
                 playerTutorial.currentDialogueNo++;
 
-            string nextDialogue = ("Dialogue_" + (playerTutorial.currentTutorialNo + 1)).ToString();
+            string nextDialogue = "Dialogue_" + (playerTutorial.currentTutorialNo + 1);
 
             // Numbers start at 1, so dialogue n is at index n-1. It is shown only if its name
             // holds the current tutorial's number, e.g. Dialogue_1 on tutorial 0.

@@ -49,7 +49,7 @@ public class PlayerHealth : MonoBehaviour
 
         // Fill is HP over max HP, e.g. 7 of 10 gives 0.7. HP can go below zero from fall damage,
         // which only matters here because playerDeath zeroes the bar first.
-        playerHealth.fillAmount = (float)currentPlayerHP / (float)maxPlayerHP;
+        playerHealth.fillAmount = (float)currentPlayerHP / maxPlayerHP;
     }
     
     public void PlayHurtVignette()
@@ -88,7 +88,7 @@ public class PlayerHealth : MonoBehaviour
     {
         if(currentPlayerHP <= 0)
         {
-            playerHealth.fillAmount = (float)0 / (float)maxPlayerHP;
+            playerHealth.fillAmount = 0f / maxPlayerHP;
             isDead = true;
             playerMovement.enabled = false;
             // Only the first child collider found is disabled; the same one is re-enabled in

@@ -85,14 +85,14 @@ public class PlayerTutorial : MonoBehaviour
             {
                 if(currentDialogueNo > 0 && currentTutorialNo == 2 || currentDialogueNo > 3 && currentTutorialNo == 3)
                 {
-                    string str = "Dialogue_" + (currentTutorialNo + 1).ToString();
+                    string str = "Dialogue_" + (currentTutorialNo + 1);
 
                     // The dialogue is shown only if its name holds "Dialogue_" plus the tutorial
                     // index plus one, e.g. index 2 needs "Dialogue_3".
-                    if(dialogues[currentDialogueNo - 1].gameObject.name.Contains(str.ToString()))
+                    if(dialogues[currentDialogueNo - 1].name.Contains(str))
                     {
-                        dialogues[currentDialogueNo - 1].gameObject.SetActive(true);
-                        dialogues[currentDialogueNo - 1].gameObject.GetComponent<Animator>().Play("DialogueFade");
+                        dialogues[currentDialogueNo - 1].SetActive(true);
+                        dialogues[currentDialogueNo - 1].GetComponent<Animator>().Play("DialogueFade");
                     }
                 }
             }
@@ -100,7 +100,7 @@ public class PlayerTutorial : MonoBehaviour
             else
             {
                 currentTutorial.SetActive(true);
-                currentTutorial.gameObject.GetComponent<Animator>().Play("TutorialFade");
+                currentTutorial.GetComponent<Animator>().Play("TutorialFade");
                 // The index stops at the last tutorial, so later triggers replay it.
                 if(noOfTutorials - 1 > currentTutorialNo)
                 {

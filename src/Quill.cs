@@ -65,7 +65,7 @@ public class Quill : MonoBehaviour
         {
             bossBar.SetActive(true);
             barrier.SetActive(true);
-            bossHP.fillAmount = (float)currentHealth / (float)maxHealth;
+            bossHP.fillAmount = (float)currentHealth / maxHealth;
 
             //if game object and anim are not null
             if(gameObject != null && anim != null)
