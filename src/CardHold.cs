@@ -32,8 +32,8 @@ public class CardHold : MonoBehaviour {
 		if (collider.gameObject.tag == "CardHold" && pickUp.objectHolding != this.gameObject)
 		{
 			transform.parent = collider.gameObject.transform;
-			transform.localPosition = new Vector3(0f, 0f, 0f);
-			transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
+			transform.localPosition = Vector3.zero;
+			transform.localRotation = Quaternion.identity;
 			// Kinematic so it stays fixed in the holder. The holder's trigger is switched off, so
 			// no second card snaps in.
 			GetComponent<Rigidbody>().isKinematic = true;
