@@ -167,9 +167,9 @@ public class Enemy : MonoBehaviour
         {
             // Turns only around the vertical axis by looking at the player at the slime's own
             // height, while moving toward the player's actual position.
-            Vector3 playerPos2 = new Vector3(player.position.x, transform.position.y, player.position.z);
+            Vector3 targetPoint = new Vector3(player.position.x, transform.position.y, player.position.z);
 
-            transform.LookAt(playerPos2);
+            transform.LookAt(targetPoint);
 
             transform.position = Vector3.MoveTowards(transform.position, player.position, moveSpeed * Time.deltaTime);
             anim.SetBool("isWalking", true);

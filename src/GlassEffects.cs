@@ -53,7 +53,7 @@ public class GlassEffects : MonoBehaviour
         // sound effects!!!
         else
         {
-            HandleCardClatterSound();
+            HandleGlassClatterSound();
         }
     }
 
@@ -61,7 +61,7 @@ public class GlassEffects : MonoBehaviour
     /// Plays at most maxClatterPlays sounds in each clatterCooldown window. With 2 s and 9 plays, a
     /// 10th impact within 2 s of the window start is silent.
     /// </summary>
-    private void HandleCardClatterSound()
+    private void HandleGlassClatterSound()
     {
         // Reset play count if enough time has passed since the last play
         if (Time.time >= lastClatterTime + clatterCooldown)

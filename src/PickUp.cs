@@ -454,8 +454,8 @@ public class PickUp : MonoBehaviour
         {
             // The direction is normalized, so the throw speed depends only on throwForce and mass,
             // not on target distance.
-            Vector3 throwObj = (hit.point - objectHolding.transform.position).normalized;
-            objectHoldingRb.AddForce(throwObj * throwForce, ForceMode.Impulse);
+            Vector3 throwDirection = (hit.point - objectHolding.transform.position).normalized;
+            objectHoldingRb.AddForce(throwDirection * throwForce, ForceMode.Impulse);
         }
         // the collider comes back after the aim ray, so the ray cannot hit the thrown object itself
         objectHolding.GetComponent<Collider>().enabled = true;

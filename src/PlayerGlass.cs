@@ -69,7 +69,7 @@ public class PlayerGlass : MonoBehaviour
         else
         {
             // Any collision that deals no damage clatters, including the environment hit above.
-            HandleCardClatterSound();
+            HandleGlassClatterSound();
         }
 
         if (collision.gameObject.name.Contains("Cube"))
@@ -92,7 +92,7 @@ public class PlayerGlass : MonoBehaviour
     /// Same throttle as GlassEffects: at most maxClatterPlays sounds per clatterCooldown window,
     /// with the window starting at the first sound after the last one ended.
     /// </summary>
-    private void HandleCardClatterSound()
+    private void HandleGlassClatterSound()
     {
         // Reset play count if enough time has passed since the last play
         if (Time.time >= lastClatterTime + clatterCooldown)

@@ -85,11 +85,11 @@ public class PlayerTutorial : MonoBehaviour
             {
                 if(currentDialogueNo > 0 && currentTutorialNo == 2 || currentDialogueNo > 3 && currentTutorialNo == 3)
                 {
-                    string str = "Dialogue_" + (currentTutorialNo + 1);
+                    string nextDialogue = "Dialogue_" + (currentTutorialNo + 1);
 
                     // The dialogue is shown only if its name holds "Dialogue_" plus the tutorial
                     // index plus one, e.g. index 2 needs "Dialogue_3".
-                    if(dialogues[currentDialogueNo - 1].name.Contains(str))
+                    if(dialogues[currentDialogueNo - 1].name.Contains(nextDialogue))
                     {
                         dialogues[currentDialogueNo - 1].SetActive(true);
                         dialogues[currentDialogueNo - 1].GetComponent<Animator>().Play("DialogueFade");
